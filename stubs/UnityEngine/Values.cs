@@ -36,8 +36,6 @@ namespace UnityEngine
             currentVelocity = (currentVelocity - temp * omega) * decay;
             return target + (change + temp) * decay;
         }
-
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     public struct Vector2
