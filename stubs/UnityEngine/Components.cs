@@ -34,12 +34,15 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        // The source that played last, for the example's status.
+        public static AudioSource lastPlayed;
         public AudioClip clip;
         public bool isPlaying { get; private set; }
 
         public void Play()
         {
             isPlaying = true;
+            lastPlayed = this;
         }
     }
 
