@@ -15,8 +15,7 @@ public static class Scene
     public static GameManager Build()
     {
         Engine.LoadScene();
-        prefabs = Make("Prefabs", null).transform;
-        prefabs.gameObject.SetActive(false);
+        prefabs = Inactive("Prefabs").transform;
         Make("GameInit", null).AddComponent<GameInit>();
 
         GameManager manager = Make("GameManager", null).AddComponent<GameManager>();
@@ -25,8 +24,7 @@ public static class Scene
         manager.listMat = new List<ListMaterials>();
         for (int style = 0; style < 3; style++)
         {
-            GameObject terrain = Make("Terrain" + style, null);
-            terrain.SetActive(false);
+            GameObject terrain = Inactive("Terrain" + style);
             List<GameObject> floors = new List<GameObject> { Floor("Floor" + style + "A", 3, true), Floor("Floor" + style + "B", 4, true) };
             manager.listFloors.Add(new ListFloors(floors, terrain.transform, new AudioClip { name = "background" + style }));
             ListStyleBuilding materials = new ListStyleBuilding(new Material { name = "matBuiding" + style }, new Material { name = "matGlass" + style });
@@ -55,18 +53,17 @@ public static class Scene
         }
         manager.listAudioEffect = new List<AudioClip> { new AudioClip { name = "effect0" }, new AudioClip { name = "effect1" } };
 
-        manager.effectBonus = Make("EffectBonus", null);
+        manager.effectBonus = Inactive("EffectBonus");
         manager.effectBonus.AddComponent<Animator>();
         Make("Text", manager.effectBonus.transform).AddComponent<Text>();
-        manager.effectBonus.SetActive(false);
         manager.aniScene = Make("Scene", null).AddComponent<Animator>();
         manager.particleUnlock = new List<ParticleSystem> { Make("Particle0", null).AddComponent<ParticleSystem>(), Make("Particle1", null).AddComponent<ParticleSystem>() };
         manager.effectArrow = Make("EffectArrow", prefabs);
         manager.effectObstacle = Make("EffectObstacle", prefabs);
         manager.mySwiper = Make("Swiper", null).AddComponent<SwipeController>();
 
-        Make("UILoadLevel", null).AddComponent<UILoadLevel>().panel = Panel("LoadingPanel");
-        Make("UIGamePlay", null).AddComponent<UIGamePlay>().panel = Panel("GamePlayPanel");
+        Make("UILoadLevel", null).AddComponent<UILoadLevel>().panel = Inactive("LoadingPanel");
+        Make("UIGamePlay", null).AddComponent<UIGamePlay>().panel = Inactive("GamePlayPanel");
         return manager;
     }
 
@@ -111,10 +108,10 @@ public static class Scene
         return floor;
     }
 
-    static GameObject Panel(string name)
+    static GameObject Inactive(string name)
     {
-        GameObject panel = Make(name, null);
-        panel.SetActive(false);
-        return panel;
+        GameObject obj = Make(name, null);
+        obj.SetActive(false);
+        return obj;
     }
 }

@@ -5,11 +5,16 @@ using Xunit;
 
 public class GameInitTests
 {
-    // Loads the tables as a new process would: GameInit loads them once per process.
+    // GameInit loads the tables once per process; this lets it load them again, as a new process would.
+    internal static void LetTablesLoadAgain()
+    {
+        typeof(GameInit).GetField("hasLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+    }
+
     static GameInit StartWithCulture(string culture)
     {
         CultureInfo.CurrentUICulture = new CultureInfo(culture);
-        typeof(GameInit).GetField("hasLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        LetTablesLoadAgain();
         return new GameObject("GameInit").AddComponent<GameInit>();
     }
 

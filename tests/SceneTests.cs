@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Game.Frame;
 using UnityEngine;
 using Xunit;
@@ -15,9 +14,9 @@ public class SceneTests
     {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetInt("Coin", 7);
-        // Empties the string table and lets GameInit load it again, as in a new process.
+        // Empties the string table, so only GameInit's load can fill it.
         CTblString.Instance.LoadAsync("Data/Config.csv");
-        typeof(GameInit).GetField("hasLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        GameInitTests.LetTablesLoadAgain();
         manager = Scene.Build();
         Scene.RunFrames(1);
     }
@@ -49,17 +48,18 @@ public class SceneTests
         Assert.Equal("Roof", parts[^1].name);
         ListStyleBuilding materials = manager.listMat[2].mat[0];
         float top = manager.pointHeroStart.y;
-        for (int i = 1; i <= floorCount + 1; i++)
+        for (int i = 1; i < parts.Length; i++)
         {
             Floors floor = parts[i].GetComponent<Floors>();
             Assert.Equal(top, parts[i].localPosition.y);
             Assert.Equal(materials.matBuiding, floor.matBuilding[0].material);
             top += floor.height;
-            if (i > floorCount)
-                break;
+        }
+        for (int i = 1; i <= floorCount; i++)
+        {
             Assert.StartsWith("Floor2", parts[i].name);
             Assert.NotEqual(parts[i - 1].name, parts[i].name);
-            Assert.Equal(materials.matGlass, floor.matGlass[0].material);
+            Assert.Equal(materials.matGlass, parts[i].GetComponent<Floors>().matGlass[0].material);
         }
     }
 
