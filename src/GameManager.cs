@@ -514,11 +514,9 @@ public class GameManager : SingletonMono<GameManager>
         audioHighScore.Play();
     }
 
-    /// <summary>
-    /// Replays whatever clip audioSounds last held. No popup clip is assigned here.
-    /// </summary>
     public void PlayAudioPopUp()
     {
+        audioSounds.clip = audioPopUp;
         audioSounds.Play();
     }
 

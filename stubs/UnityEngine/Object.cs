@@ -49,14 +49,13 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            // Newest first, so an object that replaces one being destroyed this frame is found.
-            for (int i = Engine.objects.Count - 1; i >= 0; i--)
-            {
-                GameObject go = Engine.objects[i];
-                if (go.activeInHierarchy && go.GetComponent<T>() is T found)
-                    return found;
-            }
-            return null;
+            return FindObjectsOfType<T>().FirstOrDefault();
+        }
+
+        // Newest first, so an object that replaces one being destroyed this frame is found first.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Enumerable.Reverse(Engine.objects).Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).OfType<T>().ToArray();
         }
 
         // Copies the object with its children and components; references to objects inside the
