@@ -57,8 +57,7 @@ string Status()
     GameObject hero = Modules.myHeroNow;
     string body = hero == null ? "" : (hero.GetComponent<Rigidbody>().isKinematic ? " kinematic" : "") + (hero.GetComponent<JumpAbility>().enabled ? "" : ", abilities off");
     UnityInputManager input = Modules.inputManager;
-    string effects = string.Join(", ", UnityEngine.Object.FindObjectsOfType<Transform>().Select(part => part.gameObject)
-        .Where(effect => effect.name == manager.effectArrow.name || effect.name == manager.effectObstacle.name).Select(effect => effect.name + " at " + Format(effect.transform.position)));
+    string effects = string.Join(", ", Scene.Effects(manager).Select(effect => effect.name + " at " + Format(effect.transform.position)));
     string music = manager.audioMenu.gameObject.activeSelf ? "menu" : manager.audioPlay.gameObject.activeSelf ? "play " + manager.audioPlay.clip.name : "none";
     return $"level {data.LevelSelected} (unlocked {data.MaxLevelUnlock}), coins {data.Coin}, hero {data.HeroSelected} (unlocked {string.Join(";", data.HeroUnlockList)}), height {Format(data.Height)}\n" +
         $"  tower {tower.childCount} parts{parts}\n" +

@@ -2,6 +2,7 @@
 // GameManager's fields set as the scene sets them. Art, sounds and materials are blank
 // placeholders named after their fields; prefabs are kept under an inactive holder.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using DiasGames.ThirdPersonSystem;
 using DiasGames.ThirdPersonSystem.ClimbingSystem;
@@ -71,6 +72,13 @@ public static class Scene
     {
         for (int i = 0; i < count; i++)
             Engine.RunFrame();
+    }
+
+    // The arrow and obstacle effects now in the scene, newest first.
+    public static GameObject[] Effects(GameManager manager)
+    {
+        return Object.FindObjectsOfType<Transform>().Select(part => part.gameObject)
+            .Where(effect => effect.name == manager.effectArrow.name || effect.name == manager.effectObstacle.name).ToArray();
     }
 
     static GameObject Make(string name, Transform parent)

@@ -283,8 +283,7 @@ public class SceneTests
 
     (string, Vector3)[] Effects()
     {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(part => part.gameObject.name.StartsWith("Effect"))
-            .Select(part => (part.gameObject.name, part.position)).ToArray();
+        return Scene.Effects(manager).Select(effect => (effect.name, effect.transform.position)).ToArray();
     }
 
     [Fact]
