@@ -244,15 +244,15 @@ public class GameManager : SingletonMono<GameManager>
         float height = pointHeroStart.y;
         if (containFloor.transform.childCount > 0)
         {
-            Transform oldObj = containFloor.transform.GetChild(containFloor.transform.childCount - 1);
-            Floors newObj = oldObj.GetComponent<Floors>();
+            Transform lastObj = containFloor.transform.GetChild(containFloor.transform.childCount - 1);
+            Floors lastFloor = lastObj.GetComponent<Floors>();
             float highObj = pointHeroStart.y;
 
-            if (newObj != null)
+            if (lastFloor != null)
             {
-                highObj = oldObj.GetComponent<Floors>().height;
+                highObj = lastObj.GetComponent<Floors>().height;
             }
-            height = oldObj.transform.localPosition.y + highObj;
+            height = lastObj.transform.localPosition.y + highObj;
         }
         return height;
     }
