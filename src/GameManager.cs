@@ -160,7 +160,7 @@ public class GameManager : SingletonMono<GameManager>
                     {
                         GameObject floorObj = Instantiate(floor, containFloor.transform);
                         floorObj.transform.localScale = new Vector3(floorObj.transform.localScale.x, pointHeroStart.y, floorObj.transform.localScale.z);
-                        floorObj.transform.localPosition = new Vector3(0, 0, 0);
+                        floorObj.transform.localPosition = Vector3.zero;
 
                         foreach (Renderer rd in floorObj.GetComponent<FirstFloor>().matBuilding)
                         {
@@ -188,9 +188,8 @@ public class GameManager : SingletonMono<GameManager>
                         Floors newObj = floorObj.GetComponent<Floors>();
                         if (newObj != null)
                         {
-                            float currentHeight = newObj.height;
                             containCamera.transform.position = new Vector3(containCamera.transform.position.x,
-                                containCamera.transform.position.y + currentHeight, containCamera.transform.position.z);
+                                containCamera.transform.position.y + newObj.height, containCamera.transform.position.z);
                         }
 
                         foreach (Renderer rd in floorObj.GetComponent<Floors>().matBuilding)
@@ -250,9 +249,9 @@ public class GameManager : SingletonMono<GameManager>
 
             if (lastFloor != null)
             {
-                highObj = lastObj.GetComponent<Floors>().height;
+                highObj = lastFloor.height;
             }
-            height = lastObj.transform.localPosition.y + highObj;
+            height = lastObj.localPosition.y + highObj;
         }
         return height;
     }
@@ -311,7 +310,7 @@ public class GameManager : SingletonMono<GameManager>
         // The style is fixed at 2, so listFloors and listMat must each have at least three
         // entries.
         indexStyle = 2;
-        audioPlay.GetComponent<AudioSource>().clip = listFloors[indexStyle].background;
+        audioPlay.clip = listFloors[indexStyle].background;
         if (terrainNow != null)
         {
             terrainNow.gameObject.SetActive(false);
