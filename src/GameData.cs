@@ -24,7 +24,7 @@ public class GameData : Singleton<GameData>
         // The unlocked heroes are stored as a list of ids joined by ';', and default to "0" so
         // hero 0 always counts as unlocked. An empty or non-numeric entry makes int.Parse throw.
         string heroUnlockStr = PlayerPrefs.GetString("HeroUnlockList", "0");
-        string[] items = heroUnlockStr.Split(new char[] { ';' });
+        string[] items = heroUnlockStr.Split(';');
         HeroUnlockList = new List<int>();
         for (int i = 0; i < items.Length; i++)
         {
