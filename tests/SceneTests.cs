@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs in the example's scene, run as the engine and the buttons run them.
+// What the game does in the example's scene, run as the engine and the buttons run them.
 public class SceneTests
 {
     readonly GameManager manager;
