@@ -192,12 +192,12 @@ public class GameManager : SingletonMono<GameManager>
                                 containCamera.transform.position.y + newObj.height, containCamera.transform.position.z);
                         }
 
-                        foreach (Renderer rd in floorObj.GetComponent<Floors>().matBuilding)
+                        foreach (Renderer rd in newObj.matBuilding)
                         {
                             rd.material = listMat[indexStyle].mat[indexMat].matBuiding;
                         }
 
-                        foreach (Renderer rd in floorObj.GetComponent<Floors>().matGlass)
+                        foreach (Renderer rd in newObj.matGlass)
                         {
                             rd.material = listMat[indexStyle].mat[indexMat].matGlass;
                         }
